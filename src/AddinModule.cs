@@ -190,7 +190,7 @@ namespace BewerbungAddin
 
                 if (!Api.Api.IsCurrentConfigOk(out msg, out con, out sqlError))
                 {
-                    if (Config.CurrentConfig.Target != Config.TargetEnviroment.Local)
+                    if (Config.CurrentConfig.Target != TargetConfiguration.Standard)
                     {
                         MessageBox.Show("Es konnte keine Verbindung zur Datenbank des Hosters hergestellt werden." +
                                         Environment.NewLine +

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using BewerbungAddin.Api;
-using CptMaAdresse;
 
 namespace BewerbungAddin
 {
