@@ -199,6 +199,25 @@ namespace Janus.Windows.GridEX
             grid.DataBindingComplete += (s, e) => ShowSelection();
             grid.CellEndEdit += (s, e) => CellEdited?.Invoke(this, new ColumnActionEventArgs(new GridEXColumn(e.ColumnIndex)));
             grid.DataError += (s, e) => { };
+            // A drop-down column stores the item's value and shows its display column.
+            grid.CellFormatting += (s, e) =>
+            {
+                DataRow item = DropDownItem(e.ColumnIndex, row => Equals(row[0], e.Value));
+                if (item != null)
+                {
+                    e.Value = item[1];
+                    e.FormattingApplied = true;
+                }
+            };
+            grid.CellParsing += (s, e) =>
+            {
+                DataRow item = DropDownItem(e.ColumnIndex, row => Equals(row[1]?.ToString(), e.Value?.ToString()));
+                if (item != null)
+                {
+                    e.Value = item[0];
+                    e.ParsingApplied = true;
+                }
+            };
         }
 
         public event EventHandler SelectionChanged;
@@ -307,6 +326,12 @@ namespace Janus.Windows.GridEX
                 grid.Rows[selectedIndex].Selected = true;
             else
                 grid.ClearSelection();
+        }
+
+        private DataRow DropDownItem(int column, Func<DataRow, bool> match)
+        {
+            var list = (grid.Columns[column] as DataGridViewComboBoxColumn)?.DataSource as DataTable;
+            return list?.Rows.Cast<DataRow>().FirstOrDefault(match);
         }
 
         internal static GridEXRow AddRow(DataTable table)

@@ -77,11 +77,15 @@ namespace AddinExpress.MSO
         public bool UseForRibbon { get; set; }
     }
 
-    public class ADXContextMenu : ADXCommandBar
+    public class ADXContextMenu : ADXControl
     {
         public ADXContextMenu(IContainer container) : base(container) { }
 
+        public string CommandBarName { get; set; }
+        public string CommandBarTag { get; set; }
         public ADXOfficeHostApp SupportedApp { get; set; }
+        public ADXOfficeHostApp SupportedApps { get; set; }
+        public int UpdateCounter { get; set; }
     }
 
     public class ADXCommandBarButton : ADXControl
@@ -112,17 +116,22 @@ namespace AddinExpress.MSO
         public ADXRibbons Ribbons { get; set; }
     }
 
-    public class ADXRibbonGroup : ADXRibbonTab
+    public class ADXRibbonGroup : ADXControl
     {
         public ADXRibbonGroup(IContainer container) : base(container) { }
 
+        public string Id { get; set; }
+        public ADXRibbons Ribbons { get; set; }
         public Color ImageTransparentColor { get; set; }
     }
 
-    public class ADXRibbonButton : ADXRibbonGroup, IRibbonControl
+    public class ADXRibbonButton : ADXControl, IRibbonControl
     {
         public ADXRibbonButton(IContainer container) : base(container) { }
 
+        public string Id { get; set; }
+        public ADXRibbons Ribbons { get; set; }
+        public Color ImageTransparentColor { get; set; }
         public int Image { get; set; }
         public ImageList ImageList { get; set; }
         public ADXRibbonXControlSize Size { get; set; }
