@@ -220,9 +220,9 @@ namespace BewerbungAddin
 				}
 				else if (grdMD.GetDataRows().GetLength(0) > 0)
 				{
-					// When nothing is selected, the first row is selected and true is returned,
-					// but mdnr stays 0 in this branch.
+					// When nothing is selected, the first row is selected and its client returned.
 					grdMD.SelectedItems.Add(0);
+					mdnr = ((clsMandant)grdMD.GetDataRows()[0].DataRow).MDNr;
 					returnValue = true;
 				}
 			}
