@@ -718,6 +718,7 @@ namespace BewerbungAddin
 			tmp.GivenName = data.GivenName;
 			data = tmp;
             RefreshDatabaseDependencies(false);
+            colMandantBindingSource.DataSource = colMandanten.GetList();
             // einiges neu laden
 			RefreshAll();
 		}
