@@ -16,8 +16,6 @@ namespace OutlookHost
         [STAThread]
         public static void Main(string[] args)
         {
-            // Windows has this key for every user; the add-in stores its settings below it.
-            Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software");
             Application.Run(new HostForm(args));
         }
     }

@@ -193,8 +193,8 @@ namespace Janus.Windows.GridEX
             // rows the grid selects by itself when its data is reset are put back to the grid's selection.
             grid.SelectionChanged += (s, e) =>
             {
-                if (grid.ContainsFocus && grid.CurrentRow != null)
-                    Select(grid.CurrentRow.Index);
+                if (grid.ContainsFocus && grid.SelectedRows.Count > 0)
+                    Select(grid.SelectedRows[0].Index);
             };
             grid.DataBindingComplete += (s, e) => ShowSelection();
             grid.CellEndEdit += (s, e) => CellEdited?.Invoke(this, new ColumnActionEventArgs(new GridEXColumn(e.ColumnIndex)));
