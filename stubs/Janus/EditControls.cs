@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI
 {
-    public enum VisualStyle { Standard, Office2007 }
+    public enum VisualStyle { Office2007 }
 }
 
 namespace Janus.Windows.EditControls

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX
 {
-    public enum InheritableBoolean { Default, True, False }
+    public enum InheritableBoolean { Default, False }
 
     public enum FilterMode { None, Automatic }
 

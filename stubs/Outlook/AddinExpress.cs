@@ -18,7 +18,7 @@ namespace AddinExpress.MSO
     [Flags]
     public enum ADXRibbons { adxRibbonMail = 1, adxRibbonMailRead = 2 }
 
-    public enum ADXRibbonXControlSize { adxRibbonXControlSizeRegular, adxRibbonXControlSizeLarge }
+    public enum ADXRibbonXControlSize { adxRibbonXControlSizeLarge }
 
     public delegate void ADXClick_EventHandler(object sender);
 
@@ -26,7 +26,6 @@ namespace AddinExpress.MSO
 
     public interface IRibbonControl
     {
-        string Id { get; }
     }
 
     public class ADXAddinModule : Component

@@ -19,25 +19,6 @@ namespace SqlServerStandin
         {
             switch (type)
             {
-                case 0x30: return (long)rpc.ReadByte();
-                case 0x32: return (long)rpc.ReadByte();
-                case 0x34: return (long)rpc.ReadInt16();
-                case 0x38: return (long)rpc.ReadInt32();
-                case 0x7F: return rpc.ReadInt64();
-                case 0x3E: return rpc.ReadDouble();
-                case 0x26: // INTN, BITN, FLTN
-                case 0x68:
-                case 0x6D:
-                    rpc.ReadByte();
-                    byte[] fixedValue = rpc.ReadBytes(rpc.ReadByte());
-                    switch (fixedValue.Length)
-                    {
-                        case 0: return null;
-                        case 1: return (long)fixedValue[0];
-                        case 2: return (long)BitConverter.ToInt16(fixedValue, 0);
-                        case 4: return type == 0x6D ? BitConverter.ToSingle(fixedValue, 0) : (object)(long)BitConverter.ToInt32(fixedValue, 0);
-                        default: return type == 0x6D ? BitConverter.ToDouble(fixedValue, 0) : (object)BitConverter.ToInt64(fixedValue, 0);
-                    }
                 case 0xA7: // varchar, char, nvarchar, nchar, varbinary, binary: USHORTLEN, or PLP for (max)
                 case 0xAF:
                 case 0xE7:

@@ -209,9 +209,18 @@ namespace SqlServerStandin
             string procedure = nameLength == 0xFFFF ? (rpc.ReadUInt16() == 10 ? "sp_executesql" : "") : Encoding.Unicode.GetString(rpc.ReadBytes(nameLength * 2));
             rpc.ReadUInt16();
             var values = new List<KeyValuePair<string, object>>();
-            while (rpc.BaseStream.Position < rpc.BaseStream.Length)
-                values.Add(Parameters.Read(rpc));
             bool ok = false;
+            try
+            {
+                while (rpc.BaseStream.Position < rpc.BaseStream.Length)
+                    values.Add(Parameters.Read(rpc));
+            }
+            catch (InvalidOperationException ex)
+            {
+                reply.Error(50000, 16, ex.Message);
+                reply.Done(Tokens.DoneProcToken, Tokens.DoneError, 0);
+                return;
+            }
             if (!procedure.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) || values.Count == 0)
                 reply.Error(2812, 16, "Could not find stored procedure '" + procedure + "'.");
             else

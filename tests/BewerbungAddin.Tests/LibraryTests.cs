@@ -20,7 +20,7 @@ namespace BewerbungAddin.Tests
                 Assert.NotEqual("Geheimes Passwort ä", secret);
                 Assert.Equal("Geheimes Passwort ä", PriteBex_Core_Crypt.Decrypt(secret, algorithm));
             }
-            Assert.Equal("abc", PriteBex_Core_Crypt.Decrypt(PriteBex_Core_Crypt.Encrypt("abc"), "<PASSWORD>", "<SALT>"));
+            Assert.Equal("abc", PriteBex_Core_Crypt.Decrypt(PriteBex_Core_Crypt.Encrypt("abc", "Kennwort", "Salz1234"), "Kennwort", "Salz1234"));
             Assert.Equal("Hello", PriteBex_Core_Crypt.SimpleCryptVb6(PriteBex_Core_Crypt.SimpleCryptVb6("Hello")));
         }
 
