@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,6 +22,7 @@ namespace BewerbungAddin.Tests
     {
         public static readonly string Root = FindRoot();
         public static readonly string SampleMail = Path.Combine(Root, "example", "OutlookHost", "Bewerbung.eml");
+        private static readonly string DatabaseFile = Path.Combine(Root, "tests", "BewerbungAddin.Tests", "settings", "data", "HRTest.db");
         public const string Connection = "Data Source=127.0.0.1,14331;Initial Catalog=HRTest;User ID=hr;Password=hr-test;Connect Timeout=5";
 
         /// <summary>Two clients, postings active and ended, two document types, the login "hr" (user 7) with
@@ -47,20 +47,14 @@ namespace BewerbungAddin.Tests
         public static void CreateDatabase(string sql = Seed)
         {
             SqlConnection.ClearAllPools();
-            string file = Path.Combine(Root, "tests", "BewerbungAddin.Tests", "settings", "data", "HRTest.db");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.Delete(file);
-            Sqlite(file, File.ReadAllText(Path.Combine(Root, "db", "schema.sql")) + sql);
+            Directory.CreateDirectory(Path.GetDirectoryName(DatabaseFile));
+            File.Delete(DatabaseFile);
+            Sqlite(File.ReadAllText(Path.Combine(Root, "db", "schema.sql")) + sql);
         }
 
         public static string Sqlite(string sql)
         {
-            return Sqlite(Path.Combine(Root, "tests", "BewerbungAddin.Tests", "settings", "data", "HRTest.db"), sql);
-        }
-
-        private static string Sqlite(string file, string sql)
-        {
-            var start = new ProcessStartInfo("sqlite3", "\"" + file + "\"")
+            var start = new ProcessStartInfo("sqlite3", "\"" + DatabaseFile + "\"")
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false, StandardOutputEncoding = Encoding.UTF8
             };
