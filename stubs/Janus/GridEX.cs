@@ -209,14 +209,19 @@ namespace Janus.Windows.GridEX
                     e.FormattingApplied = true;
                 }
             };
-            grid.CellParsing += (s, e) =>
+            // Mono's drop-down editor keeps the item picked in another cell: it starts on the cell's own item.
+            grid.EditingControlShowing += (s, e) =>
             {
-                DataRow item = DropDownItem(e.ColumnIndex, row => Equals(row[1]?.ToString(), e.Value?.ToString()));
+                if (e.Control is ComboBox list)
+                    list.SelectedIndex = list.FindStringExact(grid.CurrentCell.FormattedValue?.ToString());
+            };
+            // Mono's grid stores the picked item's text (it raises no CellParsing): the item's value takes its place.
+            grid.CellValueChanged += (s, e) =>
+            {
+                DataGridViewCell cell = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                DataRow item = DropDownItem(e.ColumnIndex, row => Equals(row[1]?.ToString(), cell.Value?.ToString()));
                 if (item != null)
-                {
-                    e.Value = item[0];
-                    e.ParsingApplied = true;
-                }
+                    cell.Value = item[0];
             };
         }
 

@@ -66,14 +66,19 @@ namespace BewerbungAddin.Tests
                 prefilled = new[] { "txtNr", "txtNewName", "txtNewFirstName", "txtNewEmail" }.Select(box => Text(dialog, box)).ToArray();
                 var postings = Harness.Field<GridEX>(dialog, "grdApplication");
                 postings.SelectedItems.Add(postings.GetDataRows().Single(row => ((clsAusschreibung)row.DataRow).ID == 12).RowIndex);
-                GridEXRow resume = Harness.Field<GridEX>(dialog, "grdAttach").GetDataRows()[1];
-                resume.Cells["Typ"].Value = 4;
+                var attachments = Harness.Field<GridEX>(dialog, "grdAttach");
+                Harness.ClickCell(attachments, 1, "Typ");
+                Harness.ClickCell(attachments, 1, "Typ");
+                ((ComboBox)((DataGridView)attachments.Controls[0]).EditingControl).SelectedIndex = 1;
+                Harness.ClickCell(attachments, 1, "Titel");
+                GridEXRow resume = attachments.GetDataRows()[1];
                 resume.Cells["Titel"].Value = "Lebenslauf Erika";
                 resume.Cells["Bewertungsdokument"].Value = false;
                 Harness.Click(dialog, "btnOK");
             });
             Assert.Equal(new[] { "6", "Mustermann", "Erika", "erika.mustermann@example.com" }, prefilled);
             Assert.Equal("Der Bewerber (Mustermann, Erika) wurde erfolgreich angelegt.", Assert.Single(messages));
+            Assert.Equal(4, Config.LastAttachmentType);
             Assert.Equal("2|6|1|Mustermann|Erika|erika.mustermann@example.com|0", Harness.Sqlite("select * from bw where bwid=2"));
             Assert.Equal("1|12|7", Harness.Sqlite("select (select count(*) from BW_StatusHist_IT where bwid=2), Ausschreibung, sachbearbeiter from bw_bewerbung_it where bwid=2"));
             Assert.Equal("2|1|Lebenslauf.txt|4|Lebenslauf Erika|0\n2|1|Mail.txt|3|Mail.txt|1",

@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Windows.Forms;
+using Janus.Windows.GridEX;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -171,6 +173,16 @@ namespace BewerbungAddin.Tests
         public static void Click(Form form, string button)
         {
             Field<Button>(form, button).PerformClick();
+        }
+
+        /// <summary>Clicks a cell of the grid with the mouse: pressed and released in its middle.</summary>
+        public static void ClickCell(GridEX grid, int row, string column)
+        {
+            var cells = (DataGridView)grid.Controls[0];
+            Rectangle cell = cells.GetCellDisplayRectangle(cells.Columns[column].Index, row, false);
+            var click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            foreach (string step in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(DataGridView).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
         }
     }
 }
