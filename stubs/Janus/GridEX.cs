@@ -1,6 +1,7 @@
 // Stand-in for the Janus GridEX grid, not the product: a Windows Forms DataGridView inside a control, with
 // only the members the add-in calls. Bound, it shows the objects of its DataSource; unbound, it keeps its
-// rows in a DataTable. It holds one selected row of its own, which the user changes by clicking a row.
+// rows in a DataTable. It holds one selected row of its own, which the user changes by clicking a row or
+// moving to one with the keys.
 // GridEXLayout.LayoutString is a plain format of this stand-in's own, one line each, in column order:
 //   Key|Caption|Kind[|Format]   Kind: Text (editable), Label (read-only), Hidden, CheckBox or DropDown:<name>
 //   DropDown|<name>|<value column>|<display column>   declares a drop-down list for DropDown columns
@@ -189,12 +190,17 @@ namespace Janus.Windows.GridEX
         {
             Controls.Add(grid);
             SelectedItems = new GridEXSelectedItemCollection(this);
-            // Only the user's own clicks and keys (the grid has the focus then) change the selection; the
-            // rows the grid selects by itself when its data is reset are put back to the grid's selection.
-            grid.SelectionChanged += (s, e) =>
+            // Only the row that the user clicks or moves to with the keys becomes the selected row; the rows
+            // the grid selects by itself when its data is reset are put back to the grid's selection.
+            grid.CellMouseDown += (s, e) =>
             {
-                if (grid.ContainsFocus && grid.SelectedRows.Count > 0)
-                    Select(grid.SelectedRows[0].Index);
+                if (e.RowIndex >= 0)
+                    Select(e.RowIndex);
+            };
+            grid.KeyUp += (s, e) =>
+            {
+                if (grid.CurrentRow != null)
+                    Select(grid.CurrentRow.Index);
             };
             grid.DataBindingComplete += (s, e) => ShowSelection();
             grid.CellEndEdit += (s, e) => CellEdited?.Invoke(this, new ColumnActionEventArgs(new GridEXColumn(e.ColumnIndex)));
@@ -327,10 +333,9 @@ namespace Janus.Windows.GridEX
 
         private void ShowSelection()
         {
+            grid.ClearSelection();
             if (selectedIndex >= 0 && selectedIndex < grid.Rows.Count)
                 grid.Rows[selectedIndex].Selected = true;
-            else
-                grid.ClearSelection();
         }
 
         private DataRow DropDownItem(int column, Func<DataRow, bool> match)

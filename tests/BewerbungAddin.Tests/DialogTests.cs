@@ -64,8 +64,12 @@ namespace BewerbungAddin.Tests
             var messages = Harness.ApplicantDialog(dialog =>
             {
                 prefilled = new[] { "txtNr", "txtNewName", "txtNewFirstName", "txtNewEmail" }.Select(box => Text(dialog, box)).ToArray();
+                var number = Harness.Field<TextBox>(dialog, "txtNr");
+                number.Text = "";
+                Harness.Click(dialog, "btnOK");
+                number.Text = "6";
                 var postings = Harness.Field<GridEX>(dialog, "grdApplication");
-                postings.SelectedItems.Add(postings.GetDataRows().Single(row => ((clsAusschreibung)row.DataRow).ID == 12).RowIndex);
+                Harness.ClickCell(postings, postings.GetDataRows().Single(row => ((clsAusschreibung)row.DataRow).ID == 12).RowIndex, "Nummer");
                 var attachments = Harness.Field<GridEX>(dialog, "grdAttach");
                 Harness.ClickCell(attachments, 1, "Typ");
                 Harness.ClickCell(attachments, 1, "Typ");
@@ -77,7 +81,7 @@ namespace BewerbungAddin.Tests
                 Harness.Click(dialog, "btnOK");
             });
             Assert.Equal(new[] { "6", "Mustermann", "Erika", "erika.mustermann@example.com" }, prefilled);
-            Assert.Equal("Der Bewerber (Mustermann, Erika) wurde erfolgreich angelegt.", Assert.Single(messages));
+            Assert.Equal(new[] { NumberRefused, "Der Bewerber (Mustermann, Erika) wurde erfolgreich angelegt." }, messages);
             Assert.Equal(4, Config.LastAttachmentType);
             Assert.Equal("2|6|1|Mustermann|Erika|erika.mustermann@example.com|0", Harness.Sqlite("select * from bw where bwid=2"));
             Assert.Equal("1|12|7", Harness.Sqlite("select (select count(*) from BW_StatusHist_IT where bwid=2), Ausschreibung, sachbearbeiter from bw_bewerbung_it where bwid=2"));
@@ -133,26 +137,30 @@ namespace BewerbungAddin.Tests
         [Fact]
         public void MailIsAddedToTheMatchingApplicant()
         {
-            Harness.Sqlite("insert into bw values (2,'7',1,'Mustermann','Erika','alt@example.com',0);");
+            Harness.Sqlite("insert into bw values (2,'7',2,'Mustermann','Erika','alt@example.com',0);");
             object[] found = null;
+            int[] highlighted = null;
             var messages = Harness.ApplicantDialog(dialog =>
             {
+                var clients = Harness.Field<GridEX>(dialog, "grdMandantOld");
                 found = new object[]
                 {
                     Harness.Field<TabControl>(dialog, "TabApplicants").SelectedIndex,
-                    ((clsMandant)Harness.Field<GridEX>(dialog, "grdMandantOld").SelectedItems[0].GetRow().DataRow).MDNr,
+                    ((clsMandant)clients.SelectedItems[0].GetRow().DataRow).MDNr,
                     Harness.Field<Button>(dialog, "btnPossibleExisting").Text
                 };
+                highlighted = ((DataGridView)clients.Controls[0]).SelectedRows.Cast<DataGridViewRow>().Select(row => row.Index).ToArray();
                 Harness.Click(dialog, "btnOK");
                 var applicants = Harness.Field<GridEX>(dialog, "grdBewerber");
-                applicants.SelectedItems.Add(applicants.GetDataRows().Single(row => ((Bewerberdaten)row.DataRow).BwId == 2).RowIndex);
+                Harness.ClickCell(applicants, applicants.GetDataRows().Single(row => ((Bewerberdaten)row.DataRow).BwId == 2).RowIndex, "NameKomplett");
                 Harness.Click(dialog, "btnSetEmail");
                 Harness.Click(dialog, "btnOK");
             });
-            Assert.Equal(new object[] { 1, 1, "1 Mögliche Vorhandene Bewerber" }, found);
+            Assert.Equal(new object[] { 1, 2, "1 Mögliche Vorhandene Bewerber" }, found);
+            Assert.Equal(new[] { 1 }, highlighted);
             Assert.Equal(new[] { "Bitte wählen Sie einen Bewerber aus.", "Der Bewerber wurde erfolgreich aktualisiert." }, messages);
             Assert.Equal("erika.mustermann@example.com", Harness.Sqlite("select email from bw where bwid=2"));
-            Assert.Equal("2|1|Lebenslauf.txt\n2|1|Mail.txt", Harness.Sqlite("select bwid, mdnr, dateiname from BW_Dokumente order by dateiname"));
+            Assert.Equal("2|2|Lebenslauf.txt\n2|2|Mail.txt", Harness.Sqlite("select bwid, mdnr, dateiname from BW_Dokumente order by dateiname"));
         }
 
         [Fact]
