@@ -30,12 +30,12 @@ namespace BewerbungAddin
             {
                 int dbResult;
                 if (isNtUser)
-                    dbResult = int.Parse(DbNull(ExecuteLookup("userid", "sec_login_dt", "iswebuser=0 and isntuser<>0 and login like system_user", false)));
+                    dbResult = int.Parse(DbNull(ExecuteLookup("userid", "sec_login_dt", "iswebuser=0 and isntuser<>0 and login = system_user", false), "0"));
                 else
                 {
                     SqlParams.Clear();
-                    SqlParams.Add("@username", userName.Replace("'", "''").Trim(), SqlDbType.VarChar);
-                    dbResult = int.Parse(DbNull(ExecuteLookup("userid", "sec_login_dt", "iswebuser=0 and isntuser=0 and login like @username", true), "0"));
+                    SqlParams.Add("@username", userName.Trim(), SqlDbType.VarChar);
+                    dbResult = int.Parse(DbNull(ExecuteLookup("userid", "sec_login_dt", "iswebuser=0 and isntuser=0 and login = @username", true), "0"));
                 }
 
                 if (dbResult > 0)
