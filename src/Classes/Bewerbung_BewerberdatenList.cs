@@ -51,7 +51,7 @@ namespace BewerbungAddin.Classes
                  firstName = tmpParts[0];
              }
 
-             Init(lastName, firstName, givenEmail, false);
+             Init(lastName, firstName, givenEmail, onlyPossible);
          }
 
          void Init(string lastname, string firstname, string email, bool onlyPossible)
@@ -88,7 +88,7 @@ namespace BewerbungAddin.Classes
                      "select bw.MDNr, nachname, vorname, bw.email, bwid, bwnr, ";
 
                  SqlParams.Clear();
-                 if (_email.Length > 0 || _firstname.Length > 0 || _lastname.Length > 0 )
+                 if (_email.Length > 0 || _lastname.Length > 0 )
                  {
                      SqlParams.Add("@email", _email, SqlDbType.VarChar);
                      SqlParams.Add("@vorname", _firstname, SqlDbType.VarChar);
@@ -159,6 +159,8 @@ namespace BewerbungAddin.Classes
                  {
                      sql += " where suchmuster<>0 ";
                  }
+
+                 sql += " order by suchmuster desc, nachname, vorname";
 
                  // fill list
                  DataTable table = ExecuteSql(sql, hasEmail);

@@ -29,11 +29,14 @@ namespace BewerbungAddin.Tests
             Assert.Equal(new double[] { 0, 0.1, 0.1, 0, 0.1, 0 }, Scores(new BewerberdatenList(Harness.Connection, "Mustermann", "", "", false)));
             Assert.Equal(new double[] { 0, 0.1, 0, 0, 0.1, 0 }, Scores(new BewerberdatenList(Harness.Connection, "Mustermann", "Erika", "", false)));
             Assert.Equal(new double[] { -1, 1, -1, 0.66, 0.33, -1 }, Scores(new BewerberdatenList(Harness.Connection, "Mustermann", "Erika", "erika@example.com", true)));
+            // A first name alone scores nobody, and the list still holds every applicant.
+            Assert.Equal(new double[] { 0, 0, 0, 0, 0, 0 }, Scores(new BewerberdatenList(Harness.Connection, "", "Erika", "", false)));
 
             var fromSender = new BewerberdatenList(Harness.Connection, "Erika Mustermann", "erika@example.com", false);
             Assert.Equal(new double[] { 0, 1, 0, 0.66, 0.33, 0 }, Scores(fromSender));
             fromSender.LoadMdNr(2);
             Assert.Equal(new[] { 1 }, fromSender.GetList().Select(b => b.BwId));
+            Assert.Equal(new double[] { -1, 1, -1, 0.66, 0.33, -1 }, Scores(new BewerberdatenList(Harness.Connection, "Erika Mustermann", "erika@example.com", true)));
         }
 
         [Fact]
