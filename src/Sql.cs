@@ -152,7 +152,7 @@ namespace BewerbungAddin
             ErrorString = "";
             try
             {
-                BwID = 1;
+                BwID = 0;
 
                 // BwID
                 ErrorString = "Fehler bei Select 1 (";
