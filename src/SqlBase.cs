@@ -46,25 +46,28 @@ namespace BewerbungAddin
 
         protected int ExecuteNonQuery(string sql, Boolean useSqlParameter, CommandType commandType)
         {
-            SqlConnection conn = new SqlConnection(_connStr);
-            conn.Open();
-            SqlCommand cmd = new SqlCommand(sql, conn);
-
-            cmd.CommandType = commandType;
-            if (useSqlParameter)
+            using (SqlConnection conn = new SqlConnection(_connStr))
             {
-                // The parameters are added only when the flag is true; otherwise placeholders in
-                // the SQL stay unbound.
-                cmd.Parameters.AddRange(SqlParams.ToArray());
+                conn.Open();
+                using (SqlCommand cmd = new SqlCommand(sql, conn))
+                {
+                    cmd.CommandType = commandType;
+                    if (useSqlParameter)
+                    {
+                        // The parameters are added only when the flag is true; otherwise placeholders in
+                        // the SQL stay unbound.
+                        cmd.Parameters.AddRange(SqlParams.ToArray());
+                    }
+
+                    int retValue = cmd.ExecuteNonQuery();
+
+                    //Close connection always and for each method.
+                    if (conn.State == ConnectionState.Open)
+                        conn.Close();
+
+                    return retValue;
+                }
             }
-
-            int retValue = cmd.ExecuteNonQuery();
-
-            //Close connection always and for each method.
-            if (conn.State == ConnectionState.Open)
-                conn.Close();
-
-            return retValue;
         }
 
         /// <summary>
@@ -87,47 +90,55 @@ namespace BewerbungAddin
         /// <returns>The first column of the first row, or null</returns>
         protected Object ExecuteScalar(String sql, Boolean useParams = false)
         {
-            SqlConnection conn = new SqlConnection(_connStr);
-            conn.Open();
-            SqlCommand cmd = new SqlCommand(sql, conn);
-            if (useParams)
+            using (SqlConnection conn = new SqlConnection(_connStr))
             {
-                cmd.Parameters.AddRange(SqlParams.ToArray());
+                conn.Open();
+                using (SqlCommand cmd = new SqlCommand(sql, conn))
+                {
+                    if (useParams)
+                    {
+                        cmd.Parameters.AddRange(SqlParams.ToArray());
+                    }
+
+                    // Returns null when there are no rows and DBNull.Value when the first column is NULL.
+                    Object sqlValue = cmd.ExecuteScalar();
+
+                    //Close connection always and for each method.
+                    if (conn.State == ConnectionState.Open)
+                        conn.Close();
+
+                    return sqlValue;
+                }
             }
-
-            // Returns null when there are no rows and DBNull.Value when the first column is NULL.
-            Object sqlValue = cmd.ExecuteScalar();
-
-            //Close connection always and for each method.
-            if (conn.State == ConnectionState.Open)
-                conn.Close();
-
-            return sqlValue;
         }
         protected DataTable ExecuteSql(String sql, Boolean useSqlParameter)
         {
-            SqlConnection conn = new SqlConnection(_connStr);
-            conn.Open();
-
-            SqlCommand cmd = new SqlCommand(sql, conn);
-            cmd.CommandType = CommandType.Text;
-
-            if (useSqlParameter)
+            using (SqlConnection conn = new SqlConnection(_connStr))
             {
-                cmd.Parameters.AddRange(SqlParams.ToArray());
+                conn.Open();
+
+                using (SqlCommand cmd = new SqlCommand(sql, conn))
+                {
+                    cmd.CommandType = CommandType.Text;
+
+                    if (useSqlParameter)
+                    {
+                        cmd.Parameters.AddRange(SqlParams.ToArray());
+                    }
+
+                    // The adapter fills the table from the already open connection, which is then closed
+                    // below.
+                    DataTable datatble = new DataTable();
+                    using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
+                        adapter.Fill(datatble);
+
+                    //Close connection always and for each method.
+                    if (conn.State == ConnectionState.Open)
+                        conn.Close();
+
+                    return datatble;
+                }
             }
-
-            // The adapter fills the table from the already open connection, which is then closed
-            // below.
-            DataTable datatble = new DataTable();
-            SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-            adapter.Fill(datatble);
-
-            //Close connection always and for each method.
-            if (conn.State == ConnectionState.Open)
-                conn.Close();
-
-            return datatble;
         }
 
         protected Int32 GetNewDataID(String table, String field)

@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using BewerbungAddin.Classes;
 using Xunit;
@@ -110,6 +112,30 @@ namespace BewerbungAddin.Tests
             Assert.Equal(8, userId);
             Assert.False(new SqlTest(Harness.Connection.Replace("hr-test", "falsch")).Test(false, "hr", out error, out userId));
             Assert.StartsWith("Login failed for user 'hr'.", error);
+        }
+
+        /// <summary>SqlBase's statements, called as the data classes call them.</summary>
+        private class Statements : SqlBase
+        {
+            public Statements(string connection) : base(connection)
+            {
+            }
+
+            public int NonQuery(string sql) => ExecuteNonQuery(sql);
+            public object Scalar(string sql) => ExecuteScalar(sql);
+            public DataTable Table(string sql) => ExecuteSql(sql, false);
+        }
+
+        [Fact]
+        public void AFailedStatementGivesItsConnectionBack()
+        {
+            // With one connection in the pool, the next statement finds it free only when the failed one gave it back.
+            var statements = new Statements(Harness.Connection + ";Max Pool Size=1");
+            foreach (Action failing in new Action[] { () => statements.NonQuery("update bw set nichtda=1"), () => statements.Scalar("select nichtda from bw"), () => statements.Table("select nichtda from bw") })
+            {
+                Assert.Throws<SqlException>(failing);
+                Assert.Equal(6, Convert.ToInt32(statements.Scalar("select count(*) from bw")));
+            }
         }
     }
 }
