@@ -72,12 +72,12 @@ namespace BewerbungAddin
 				}
 
 
-				btnRefresh_Click(null, null);
-
 				txtPassword.Text = Config.CurrentConfig.Password;
 				txtUserName.Text = Config.CurrentConfig.Username;
 
 				txtUserdefinedApi.Text = Config.CurrentConfig.UrlApi;
+
+				btnRefresh_Click(null, null);
 			}
 			catch (Exception)
 			{

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using BewerbungAddin.Classes;
 using Janus.Windows.GridEX;
@@ -55,6 +58,35 @@ namespace BewerbungAddin.Tests
             Config.CurrentConfig.Password = Config.CurrentConfig.DatabaseGuidApi = "";
             Config.LoadConfig();
             Assert.True(Api.Api.IsCurrentConfigOk());
+
+            // A user-defined service that answers without a database list: the stored login is shown and kept.
+            var service = new HttpListener();
+            service.Prefixes.Add("http://localhost:33135/");
+            service.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (HttpListenerResponse response = service.GetContext().Response)
+                            response.OutputStream.Write(Encoding.UTF8.GetBytes("null"), 0, 4);
+                }
+                catch (HttpListenerException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            Config.CurrentConfig.UseLocalApi = false;
+            Config.CurrentConfig.UrlApi = "http://localhost:33135";
+            Config.SaveConfig();
+            string shown = null;
+            Harness.Dialogs(() => new frmConfig().ShowDialog(), form =>
+            {
+                shown = Text(form, "txtUserName");
+                Harness.Click(form, "btnOK");
+            });
+            service.Close();
+            Assert.Equal("hr", shown);
+            Assert.Equal("hr", Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Northwind Labs\Outlook").GetValue("Username"));
         }
 
         [Fact]
