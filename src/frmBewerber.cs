@@ -245,6 +245,8 @@ namespace BewerbungAddin
 			if (!GetCurrentMandant(out mdnr))
 			{
 				mdnr = -1;
+				grdMandantOld.SelectionChanged += grdMandantOld_SelectionChanged;
+				grdMandant.SelectionChanged += grdMandant_SelectionChanged;
 				return;
 			}
 			try
@@ -711,6 +713,7 @@ namespace BewerbungAddin
 			if (cancel)
 			{
 				Close();
+				return;
 			}
 			// neues Datenbankobjekt mit modifziertem Verbindungsstring
 			Sql tmp = new Sql(Config.SqlConnection);

@@ -198,13 +198,18 @@ namespace BewerbungAddin.Tests
         [Fact]
         public void SettingsRetryAFailingConnectionAndReloadFromTheNewDatabase()
         {
-            var passwords = new Queue<string>(new[] { "falsch", "hr-test" });
-            string[] clients = null;
+            var passwords = new Queue<string>(new[] { "falsch", "hr-test", "falsch" });
+            var answers = new Queue<string>(new[] { "Retry", "Cancel" });
+            string[] clients = null, afterCancel = null;
+            Func<frmBewerber, string[]> listed = dialog => Harness.Field<GridEX>(dialog, "grdMandant").GetDataRows().Select(row => ((clsMandant)row.DataRow).Mandant).ToArray();
             var messages = Harness.ApplicantDialog(dialog =>
             {
                 Harness.Sqlite("insert into Mandant_OV values (3,'Westwind KG','Köln');");
                 Harness.Click(dialog, "btnConfig");
-                clients = Harness.Field<GridEX>(dialog, "grdMandant").GetDataRows().Select(row => ((clsMandant)row.DataRow).Mandant).ToArray();
+                clients = listed(dialog);
+                // Cancelled, the dialog closes as it was and loads nothing from the failing connection.
+                Harness.Click(dialog, "btnConfig");
+                afterCancel = listed(dialog);
             }, others: form =>
             {
                 if (form is frmConfig)
@@ -213,11 +218,13 @@ namespace BewerbungAddin.Tests
                     Harness.Click(form, "btnOK");
                 }
                 else
-                    Harness.Answer(form, "Retry");
+                    Harness.Answer(form, answers.Dequeue());
             });
-            Assert.StartsWith("Es konnte keine Verbindung zur Datenbank hergestellt werden.", Assert.Single(messages));
+            Assert.All(messages, message => Assert.StartsWith("Es konnte keine Verbindung zur Datenbank hergestellt werden.", message));
             Assert.Empty(passwords);
+            Assert.Empty(answers);
             Assert.Equal(new[] { "Nordwind GmbH", "Südwind AG", "Westwind KG" }, clients);
+            Assert.Equal(clients, afterCancel);
         }
 
         [Fact]
