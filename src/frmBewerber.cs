@@ -624,18 +624,19 @@ namespace BewerbungAddin
 
 
 						// The mail text is exported as plain text into the temp directory. A
-						// failed export only skips this row.
+						// failed export is reported and skips this row.
 						if (row.Cells["ID"].Value.ToString() == "-1")
 						{
 							//Die Zwischendatei muss eindeutig sein , sonst können mehre Bewerber-Doc mit dem selben Namen gespeichert werden!!!!
                             try
                             {
-                                path = path + System.DateTime.Now.ToShortDateString() + ".txt";
+                                path = path + System.DateTime.Now.ToString("dd.MM.yyyy") + ".txt";
                                 m_Mail.SaveAs(path, Outlook.OlSaveAsType.olTXT);
                             }
-                            catch
+                            catch (Exception ex)
                             {
                                 saved = false;
+                                Config.ShowError("Die Datei \"" + filename + "\" konnte nicht hinzufügt werden.", ex);
                             }
                             
 						}
@@ -658,9 +659,10 @@ namespace BewerbungAddin
                             {
                                 attachment.SaveAsFile(path);
                             }
-                            catch
+                            catch (Exception ex)
                             {
                                 saved = false;
+                                Config.ShowError("Die Datei \"" + filename + "\" konnte nicht hinzufügt werden.", ex);
                             }
 						}
 						// The database upload is attempted only when the temp file was written.
