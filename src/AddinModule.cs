@@ -200,8 +200,8 @@ namespace BewerbungAddin
                     }
                     
                     // show config form
-                    Form f = new frmConfig();
-                    f.ShowDialog();
+                    using (Form f = new frmConfig())
+                        f.ShowDialog();
 
                     Config.LoadConfig();
 

@@ -320,7 +320,7 @@ namespace BewerbungAddin
 			grdBewerber.SelectionChanged -= grdBewerber_SelectionChanged;
 			if (!GetCurrentMandant(out mdnr))
 			{
-				colBewerberBindingSource = null;
+				colBewerberBindingSource.DataSource = null;
 				grdBewerber.Refetch();
 			}
 			else if ((_bw.LastMdNr != mdnr) || overwrite)
@@ -692,8 +692,8 @@ namespace BewerbungAddin
 			// Bearbeiten der Konfiguration
 			while (!cancel && !changed)
 			{
-				frmConfig dlg = new frmConfig();
-				dlg.ShowDialog();
+				using (frmConfig dlg = new frmConfig())
+					dlg.ShowDialog();
 				Config.LoadConfig();
 				// Testen, ob die Konfiguration funktioniert
 				string connErr;
@@ -860,9 +860,9 @@ namespace BewerbungAddin
         {
             int value;
 
-            // Any edited cell holding an integer, not only the type column, is saved as the last
-            // attachment type and written to the config at once.
-            if (grdAttach.CurrentRow.Cells[e.Column.Position].Value != null && int.TryParse(grdAttach.CurrentRow.Cells[e.Column.Position].Value.ToString(), out value))
+            // A type picked in the type column is saved as the last attachment type and written to
+            // the config at once.
+            if (e.Column.Key == "Typ" && grdAttach.CurrentRow.Cells[e.Column.Position].Value != null && int.TryParse(grdAttach.CurrentRow.Cells[e.Column.Position].Value.ToString(), out value))
             {
                 Config.LastAttachmentType = value;
                 Config.SaveConfig();

@@ -36,12 +36,14 @@ namespace Janus.Windows.GridEX
 
     public class GridEXColumn
     {
-        internal GridEXColumn(int position)
+        internal GridEXColumn(int position, string key)
         {
             Position = position;
+            Key = key;
         }
 
         public int Position { get; }
+        public string Key { get; }
     }
 
     public class ColumnActionEventArgs : EventArgs
@@ -203,7 +205,7 @@ namespace Janus.Windows.GridEX
                     Select(grid.CurrentRow.Index);
             };
             grid.DataBindingComplete += (s, e) => ShowSelection();
-            grid.CellEndEdit += (s, e) => CellEdited?.Invoke(this, new ColumnActionEventArgs(new GridEXColumn(e.ColumnIndex)));
+            grid.CellEndEdit += (s, e) => CellEdited?.Invoke(this, new ColumnActionEventArgs(new GridEXColumn(e.ColumnIndex, grid.Columns[e.ColumnIndex].Name)));
             grid.DataError += (s, e) => { };
             // A drop-down column stores the item's value and shows its display column.
             grid.CellFormatting += (s, e) =>
