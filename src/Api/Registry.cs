@@ -163,7 +163,7 @@ namespace BewerbungAddin.Api
         public static bool IsWindowsXp()
         {
             Version winXP = new Version(5, 1);
-            return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version <= winXP;
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && new Version(Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor) <= winXP;
         }
 
         /// <summary>
