@@ -39,11 +39,12 @@ namespace BewerbungAddin.Api
 
         public static string GetMachineValue(string path, string element, string defaultValue)
         {
-            RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path);
-
-            if (key == null)
-                return defaultValue;
-            return key.GetValue(element, defaultValue).ToString();
+            using (RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path))
+            {
+                if (key == null)
+                    return defaultValue;
+                return key.GetValue(element, defaultValue).ToString();
+            }
         }
 
         public static int GetQueryTimeout()
@@ -65,6 +66,7 @@ namespace BewerbungAddin.Api
         public static void CreateUserRegistryPath(string path)
         {
             RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(path);
+            key?.Close();
         }
 
         public static void CreateMachineRegistryPath(string path)
@@ -113,12 +115,13 @@ namespace BewerbungAddin.Api
         /// <returns></returns>
         public static string GetUserValue(string path, string key, string defaultValue)
         {
-            RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path);
+            using (RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
+            {
+                if (rk == null)
+                    return defaultValue;
 
-            if (rk == null)
-                return defaultValue;
-
-            return rk.GetValue(key, defaultValue).ToString();
+                return rk.GetValue(key, defaultValue).ToString();
+            }
         }
 
         public static void SetUserValue(string path, string key, int value)
@@ -126,6 +129,7 @@ namespace BewerbungAddin.Api
             RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path, true);
 
             rk?.SetValue(key, value, RegistryValueKind.DWord);
+            rk?.Close();
         }
 
         public static void SetUserValue(string path, string key, string value)
@@ -133,6 +137,7 @@ namespace BewerbungAddin.Api
             RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path, true);
 
             rk?.SetValue(key, value, RegistryValueKind.String);
+            rk?.Close();
         }
 
         public static void SetMachineValue(string path, string key, string value, RegistryValueKind registryValueKind)
