@@ -32,8 +32,8 @@ namespace BewerbungAddin.Api
             byte[] target = new byte[source.Length];
 
             // reverse order, each byte xor-ed
-            for (int i = value.Length - 1; i >= 0; i--)
-                target[value.Length - i - 1] = (byte)(source[i] ^ 75 ^ 23);
+            for (int i = source.Length - 1; i >= 0; i--)
+                target[source.Length - i - 1] = (byte)(source[i] ^ 75 ^ 23);
 
             return Encoding.Default.GetString(target);
         }
