@@ -96,7 +96,10 @@ namespace BewerbungAddin.Api
                     }
                 }
             }
-            catch (Exception) {}
+            catch (Exception ex)
+            {
+                error = ex.Message;
+            }
             return false;
         }
 
