@@ -139,8 +139,8 @@ namespace BewerbungAddin.Api
                         jsonResp.Flush();
                         jsonString = sr.ReadToEnd();
                     }
-                    // If the body deserializes to null, null is returned instead of an empty list.
-                    dbList = JsonConvert.DeserializeObject<List<XConnectionSettings>>(jsonString);
+                    // A body that deserializes to null leaves the list empty.
+                    dbList = JsonConvert.DeserializeObject<List<XConnectionSettings>>(jsonString) ?? dbList;
                 }
             }
             catch (Exception)

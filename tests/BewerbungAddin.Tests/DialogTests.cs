@@ -59,7 +59,8 @@ namespace BewerbungAddin.Tests
             Config.LoadConfig();
             Assert.True(Api.Api.IsCurrentConfigOk());
 
-            // A user-defined service that answers without a database list: the stored login is shown and kept.
+            // A user-defined service that lists a database without a name (/ohne-name) or answers no list (/leer):
+            // the stored login is shown and kept, and Refresh lists nothing.
             var service = new HttpListener();
             service.Prefixes.Add("http://localhost:33135/");
             service.Start();
@@ -68,24 +69,33 @@ namespace BewerbungAddin.Tests
                 try
                 {
                     while (true)
-                        using (HttpListenerResponse response = service.GetContext().Response)
-                            response.OutputStream.Write(Encoding.UTF8.GetBytes("null"), 0, 4);
+                    {
+                        HttpListenerContext call = service.GetContext();
+                        byte[] body = Encoding.UTF8.GetBytes(call.Request.Url.AbsolutePath.StartsWith("/leer") ? "null" : "[{\"Key\":\"test-key\"}]");
+                        using (HttpListenerResponse response = call.Response)
+                            response.OutputStream.Write(body, 0, body.Length);
+                    }
                 }
                 catch (HttpListenerException)
                 {
                 }
             }) { IsBackground = true }.Start();
             Config.CurrentConfig.UseLocalApi = false;
-            Config.CurrentConfig.UrlApi = "http://localhost:33135";
+            Config.CurrentConfig.UrlApi = "http://localhost:33135/ohne-name";
             Config.SaveConfig();
             string shown = null;
+            int refreshed = -1;
             Harness.Dialogs(() => new frmConfig().ShowDialog(), form =>
             {
                 shown = Text(form, "txtUserName");
+                Harness.Field<TextBox>(form, "txtUserdefinedApi").Text = "http://localhost:33135/leer";
+                Harness.Click(form, "btnRefresh");
+                refreshed = Harness.Field<ListBox>(form, "lstServer").Items.Count;
                 Harness.Click(form, "btnOK");
             });
             service.Close();
             Assert.Equal("hr", shown);
+            Assert.Equal(0, refreshed);
             Assert.Equal("hr", Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Northwind Labs\Outlook").GetValue("Username"));
         }
 
