@@ -92,7 +92,7 @@ namespace BewerbungAddin.Tests
             // When the first step fails (here the next id passes the int range), no existing applicant is rolled back.
             Harness.Sqlite("insert into bw values (2147483647,'99',1,'Letzter','Lars','',-1);");
             bool created = true;
-            var errors = Harness.Dialogs(() => created = sql.CreateBewerber("22", 1, "NULL", "Ida", "Neu", "", false, null, received, ref bwid, ref bewerbid, ref message), form => form.Close());
+            Harness.Dialogs(() => created = sql.CreateBewerber("22", 1, "NULL", "Ida", "Neu", "", false, null, received, ref bwid, ref bewerbid, ref message), form => form.Close());
             Assert.False(created);
             Assert.Equal("1|2|3|4|5|6|7|8|2147483647", Harness.Sqlite("select group_concat(bwid, '|') from (select bwid from bw order by bwid)"));
         }
