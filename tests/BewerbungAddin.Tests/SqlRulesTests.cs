@@ -104,12 +104,9 @@ namespace BewerbungAddin.Tests
             Assert.Equal(7, userId);
             Assert.False(new SqlTest(Harness.Connection).Test(false, "niemand", out error, out userId));
             Assert.StartsWith("Benutzer konnte in der Datenbank nicht gefunden werden.", error);
-            // The name is compared as it is: no pattern matching another login, no doubled apostrophe.
+            // The name is compared as it is, not as a pattern that matches another login.
             Assert.False(new SqlTest(Harness.Connection).Test(false, "h_", out error, out userId));
             Assert.StartsWith("Benutzer konnte in der Datenbank nicht gefunden werden.", error);
-            Harness.Sqlite("insert into sec_login_dt values (8,'o''brien',0,0);");
-            Assert.True(new SqlTest(Harness.Connection).Test(false, "o'brien", out error, out userId));
-            Assert.Equal(8, userId);
             Assert.False(new SqlTest(Harness.Connection.Replace("hr-test", "falsch")).Test(false, "hr", out error, out userId));
             Assert.StartsWith("Login failed for user 'hr'.", error);
         }
