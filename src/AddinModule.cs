@@ -184,18 +184,18 @@ namespace BewerbungAddin
             {
                 Config.LoadConfig();
 
-                string msg;
-                string con;
-                int sqlError;
+                string connectionString;
+                string error;
+                int userId;
 
-                if (!Api.Api.IsCurrentConfigOk(out msg, out con, out sqlError))
+                if (!Api.Api.IsCurrentConfigOk(out connectionString, out error, out userId))
                 {
                     if (Config.CurrentConfig.Target != TargetConfiguration.Standard)
                     {
                         MessageBox.Show("Es konnte keine Verbindung zur Datenbank des Hosters hergestellt werden." +
                                         Environment.NewLine +
                                         "(Server: " + Config.CurrentConfig.SqlServer + "/" +
-                                        Config.CurrentConfig.Database + ")" + Environment.NewLine + con);
+                                        Config.CurrentConfig.Database + ")" + Environment.NewLine + error);
                         return;
                     }
                     
@@ -205,10 +205,10 @@ namespace BewerbungAddin
 
                     Config.LoadConfig();
 
-                    if (!Api.Api.IsCurrentConfigOk(out msg, out con, out sqlError))
+                    if (!Api.Api.IsCurrentConfigOk(out connectionString, out error, out userId))
                     {
                         MessageBox.Show("Es konnte keine Verbindung zur Datenbank hergestellt werden." +
-                                        Environment.NewLine + con);
+                                        Environment.NewLine + error);
                         return;
                     }
                 }
