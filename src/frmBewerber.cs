@@ -88,16 +88,16 @@ namespace BewerbungAddin
             }
 
             TryCatch("Autonumbering", () => {
-                string s;
-                int autonumType;
+                string error;
+                int userId;
                 SqlTest t = new SqlTest(Config.SqlConnection);
-                // The next applicant number is only prefilled when the connection test succeeds
-                // and the reported autonumbering type is active. Otherwise txtNr stays empty and
+                // The next applicant number is only prefilled when the connection test finds the
+                // user and autonumbering is on for that user. Otherwise txtNr stays empty and
                 // must be typed in.
-                if (t.Test(Config.CurrentConfig.NtAuth, Config.CurrentConfig.Username, out s, out autonumType)) 
+                if (t.Test(Config.CurrentConfig.NtAuth, Config.CurrentConfig.Username, out error, out userId)) 
                 {
                     /* check if autonumbering value is activated */
-                    if (data.CheckAutoNumbering(autonumType)) 
+                    if (data.CheckAutoNumbering(userId)) 
                     {
                         txtNr.Text = data.GetNextBwNr().ToString();
                     }
@@ -496,7 +496,7 @@ namespace BewerbungAddin
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			int mdnr = 0;
-			int bewnr = 0;
+			int bwid = 0;
 
 			// Testen, ob ein Mandant ausgewählt ist
 			if (!GetCurrentMandant(out mdnr))
@@ -551,15 +551,14 @@ namespace BewerbungAddin
 			if (grdMD == grdMandant)
 			{
 				// Neuen Bewerber anlegen
-				int ausNr = 0;
+				int bewerbId = 0;
 				string ausId = "NULL";
-				int sachbearbeiter = 0;
-				int? lastSachbearbeiter = 0;
-				// The selected posting ID is written into sachbearbeiter and becomes ausId, and
-				// lastSachbearbeiter receives that posting's case worker. Without a selection
-				// ausId stays the text "NULL".
-				if (GetCurrentApplication(out sachbearbeiter, out lastSachbearbeiter))
-					ausId = sachbearbeiter.ToString();
+				int appId = 0;
+				int? sachbearbeiter = 0;
+				// The selected posting ID becomes ausId, and sachbearbeiter receives that
+				// posting's case worker. Without a selection ausId stays the text "NULL".
+				if (GetCurrentApplication(out appId, out sachbearbeiter))
+					ausId = appId.ToString();
 
 				bool oMale = false;
 				string message = "";
@@ -582,7 +581,7 @@ namespace BewerbungAddin
 					return;
 				}
 
-				if (!data.CreateBewerber(txtNr.Text, mdnr, ausId, txtNewFirstName.Text, txtNewName.Text, txtNewEmail.Text, oMale, lastSachbearbeiter, MailDatum, ref bewnr, ref ausNr, ref message))
+				if (!data.CreateBewerber(txtNr.Text, mdnr, ausId, txtNewFirstName.Text, txtNewName.Text, txtNewEmail.Text, oMale, sachbearbeiter, MailDatum, ref bwid, ref bewerbId, ref message))
 				{
 					// entsprechende Meldungen kommen aus der Data-Klasse
 					return;
@@ -596,14 +595,14 @@ namespace BewerbungAddin
 			{
 				// die EMail des gewählten Bewerbers aktualisieren
 				int idx = 0;
-				// On the existing-applicant tab, bewnr is the selected applicant's BwId. It is
+				// On the existing-applicant tab, bwid is the selected applicant's BwId. It is
 				// used for the email update and for the attachments below.
-				if (!GetCurrentBewerber(ref bewnr, ref idx))
+				if (!GetCurrentBewerber(ref bwid, ref idx))
 				{
 					MessageBox.Show("Bitte wählen Sie einen Bewerber aus.");
 					return;
 				}
-				data.SetBewerberEmail(bewnr, txtOldEmail.Text);
+				data.SetBewerberEmail(bwid, txtOldEmail.Text);
 				MessageBox.Show("Der Bewerber wurde erfolgreich aktualisiert.", "Bewerber aktualisiert", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 			}
 			/* speichern der Anhänge */
@@ -666,7 +665,7 @@ namespace BewerbungAddin
                             }
 						}
 						// The database upload is attempted only when the temp file was written.
-						if (saved && !data.BewerberAttachFile(bewnr, mdnr, path, doctype, filename, dispName, isValuationDoc, title))
+						if (saved && !data.BewerberAttachFile(bwid, mdnr, path, doctype, filename, dispName, isValuationDoc, title))
 						{
 							saved = false;
 						}
@@ -697,9 +696,9 @@ namespace BewerbungAddin
 				Config.LoadConfig();
 				// Testen, ob die Konfiguration funktioniert
 				string connErr;
-				int autonumType;
+				int userId;
 				SqlTest test = new SqlTest(Config.SqlConnection);
-				if (test.Test(Config.CurrentConfig.NtAuth, Config.CurrentConfig.Username, out connErr, out autonumType))
+				if (test.Test(Config.CurrentConfig.NtAuth, Config.CurrentConfig.Username, out connErr, out userId))
 				{
 					changed = true;
 				}
