@@ -120,12 +120,12 @@ namespace BewerbungAddin
 			GetData();
 		}
 
-		private void optDB_CheckedChanged(System.Object sender, System.EventArgs e)
+		private void optUserdefinedApi_CheckedChanged(System.Object sender, System.EventArgs e)
 		{
 			GetData();
 		}
 
-		private void optAdmin_CheckedChanged(System.Object sender, System.EventArgs e)
+		private void optStandardApi_CheckedChanged(System.Object sender, System.EventArgs e)
 		{
 			GetData();
 		}
@@ -173,15 +173,15 @@ namespace BewerbungAddin
 			GetData();
 
 			SqlTest test = new SqlTest(BewerbungAddin.Config.SqlConnection);
-			string es = "";
-			int edb = 0;
-			if (test.Test(BewerbungAddin.Config.CurrentConfig.NtAuth, BewerbungAddin.Config.CurrentConfig.Username, out es, out edb))
+			string error = "";
+			int userId = 0;
+			if (test.Test(BewerbungAddin.Config.CurrentConfig.NtAuth, BewerbungAddin.Config.CurrentConfig.Username, out error, out userId))
 			{
 				MessageBox.Show("Verbindung erfolgreich hergestellt", "Test");
 			}
 			else
 			{
-				MessageBox.Show("Verbindung konnte nicht hergestellt werden" + Environment.NewLine + es, "Fehler bei Verbindung mit SQL Server", MessageBoxButtons.OK);
+				MessageBox.Show("Verbindung konnte nicht hergestellt werden" + Environment.NewLine + error, "Fehler bei Verbindung mit SQL Server", MessageBoxButtons.OK);
 			}
 		}
 
@@ -279,7 +279,7 @@ namespace BewerbungAddin
 			this.optStandardApi.TabStop = true;
 			this.optStandardApi.Text = "Standard-Api (Service auf dem Rechner)";
 			this.optStandardApi.UseVisualStyleBackColor = true;
-			this.optStandardApi.CheckedChanged += new System.EventHandler(this.optAdmin_CheckedChanged);
+			this.optStandardApi.CheckedChanged += new System.EventHandler(this.optStandardApi_CheckedChanged);
 			//
 			//optUserdefinedApi
 			//
@@ -291,7 +291,7 @@ namespace BewerbungAddin
 			this.optUserdefinedApi.TabStop = true;
 			this.optUserdefinedApi.Text = "benutzerdefinierte Api";
 			this.optUserdefinedApi.UseVisualStyleBackColor = true;
-			this.optUserdefinedApi.CheckedChanged += new System.EventHandler(this.optDB_CheckedChanged);
+			this.optUserdefinedApi.CheckedChanged += new System.EventHandler(this.optUserdefinedApi_CheckedChanged);
 			//
 			//lblStandardApi
 			//
