@@ -399,10 +399,10 @@ namespace BewerbungAddin
 			this.btnRefresh.Name = "btnRefresh";
 			this.btnRefresh.ShowFocusRectangle = false;
 			this.btnRefresh.Size = new System.Drawing.Size(65, 23);
-				((System.Windows.Forms.Control)this.btnRefresh).TabIndex = 11;
+			this.btnRefresh.TabIndex = 11;
 			this.btnRefresh.Text = "Refresh";
 			this.btnRefresh.VisualStyle = Janus.Windows.UI.VisualStyle.Office2007;
-				((System.Windows.Forms.Control)this.btnRefresh).Click += new System.EventHandler(this.btnRefresh_Click);
+			this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
 			//
 			//txtUserdefinedApi
 			//
@@ -418,10 +418,10 @@ namespace BewerbungAddin
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.ShowFocusRectangle = false;
 			this.btnCancel.Size = new System.Drawing.Size(87, 23);
-				((System.Windows.Forms.Control)this.btnCancel).TabIndex = 11;
+			this.btnCancel.TabIndex = 11;
 			this.btnCancel.Text = "Abbrechen";
 			this.btnCancel.VisualStyle = Janus.Windows.UI.VisualStyle.Office2007;
-				((System.Windows.Forms.Control)this.btnCancel).Click += new System.EventHandler(this.btnCancel_Click);
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			//
 			//btnOK
 			//
@@ -430,10 +430,10 @@ namespace BewerbungAddin
 			this.btnOK.Name = "btnOK";
 			this.btnOK.ShowFocusRectangle = false;
 			this.btnOK.Size = new System.Drawing.Size(87, 23);
-				((System.Windows.Forms.Control)this.btnOK).TabIndex = 10;
+			this.btnOK.TabIndex = 10;
 			this.btnOK.Text = "OK";
 			this.btnOK.VisualStyle = Janus.Windows.UI.VisualStyle.Office2007;
-				((System.Windows.Forms.Control)this.btnOK).Click += new System.EventHandler(this.btnOK_Click);
+			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			//
 			//btnTest
 			//
@@ -442,10 +442,10 @@ namespace BewerbungAddin
 			this.btnTest.Name = "btnTest";
 			this.btnTest.ShowFocusRectangle = false;
 			this.btnTest.Size = new System.Drawing.Size(110, 23);
-				((System.Windows.Forms.Control)this.btnTest).TabIndex = 9;
+			this.btnTest.TabIndex = 9;
 			this.btnTest.Text = "Verbindungstest";
 			this.btnTest.VisualStyle = Janus.Windows.UI.VisualStyle.Office2007;
-				((System.Windows.Forms.Control)this.btnTest).Click += new System.EventHandler(this.btnTest_Click);
+			this.btnTest.Click += new System.EventHandler(this.btnTest_Click);
 			//
 			//frmConfig
 			//
