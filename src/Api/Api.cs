@@ -45,9 +45,7 @@ namespace BewerbungAddin.Api
         /// <returns>true wenn konfiguration korrekt</returns>
         public static bool IsCurrentConfigOk()
         {
-            string dummy1, dummy2;
-            int dummy3;
-            return IsCurrentConfigOk(out dummy1, out dummy2, out dummy3);
+            return IsCurrentConfigOk(out _, out _, out _);
         }
 
         /// <summary>
@@ -67,7 +65,7 @@ namespace BewerbungAddin.Api
             {
                 // Only the Standard target goes through the API; any other target takes the
                 // configured connection string as valid without testing it.
-                if ((TargetConfiguration) Config.CurrentConfig.Target != TargetConfiguration.Standard)
+                if (Config.CurrentConfig.Target != TargetConfiguration.Standard)
                 {
                     connectionString = Config.SqlConnection;
                     return true;
