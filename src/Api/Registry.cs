@@ -338,7 +338,7 @@ namespace BewerbungAddin.Api
                     object o = rk.GetValue("UI Theme");
                     if (o != null)
                     {
-                        return (OfficeProfiles)(int.Parse(o.ToString()) + 4);
+                        return (OfficeProfiles)(int.Parse(o.ToString()) + (int)OfficeProfiles.White);
                     }
 
                     SetOfficeProfile(newOfficeVersion, OfficeProfiles.White);
@@ -348,7 +348,7 @@ namespace BewerbungAddin.Api
                     object o = rk.GetValue("Theme");
                     if (o != null)
                     {
-                        return (OfficeProfiles)(int.Parse(o.ToString()));
+                        return (OfficeProfiles)int.Parse(o.ToString());
                     }
 
                     SetOfficeProfile(newOfficeVersion, OfficeProfiles.Silver);
@@ -370,7 +370,7 @@ namespace BewerbungAddin.Api
             if (rk != null)
             {
                 if (newOfficeVersion)
-                    rk.SetValue("UI Theme", (int) profile - 4, RegistryValueKind.DWord);
+                    rk.SetValue("UI Theme", (int)profile - (int)OfficeProfiles.White, RegistryValueKind.DWord);
                 else
                     rk.SetValue("Theme", (int) profile, RegistryValueKind.DWord);
             }
