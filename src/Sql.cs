@@ -88,7 +88,7 @@ namespace BewerbungAddin
             catch
             { }
 
-            return (res == 0 ? false : true);
+            return res != 0;
         }
 
         public bool CheckIfSachbearbeiterExists(int? Sachbearbeiter)
@@ -152,8 +152,6 @@ namespace BewerbungAddin
             ErrorString = "";
             try
             {
-                BwID = 0;
-
                 // BwID
                 ErrorString = "Fehler bei Select 1 (";
                 strSql = @"select isnull((select max(bwid)+1 from bw),0)";
@@ -279,9 +277,7 @@ namespace BewerbungAddin
         {
             try
             {
-                System.IO.FileInfo fi = new System.IO.FileInfo(pathFilename);
-                byte[] content = new byte[fi.Length];
-                content = System.IO.File.ReadAllBytes(pathFilename);
+                byte[] content = System.IO.File.ReadAllBytes(pathFilename);
 
                 String sqlText = "Insert into BW_Dokumente (bwid, mdnr, datum, dokument, beschreibung, dokgrupp, dateiname, noole, AuswahlBewertung, DokumentTitel) " +
                     "values( " + bwid + "," + mdnr + ", getdate(), @parDok, @comment, "+dokType+", @filename, 1, "+(displayWeb ? "1" : "0")+", @docTitle)";
@@ -291,7 +287,7 @@ namespace BewerbungAddin
                 SqlParams.Add("@comment", dbComment.Replace("'", "").Trim(), System.Data.SqlDbType.Text);
                 SqlParams.Add("@docTitle", docTitle.Replace("'", "").Trim(), System.Data.SqlDbType.Text);
 
-                SqlParams.Add("parDok", content, SqlDbType.Image, int.Parse(fi.Length.ToString()));
+                SqlParams.Add("parDok", content, SqlDbType.Image, content.Length);
 
                 ExecuteNonQuery(sqlText, true);
 
