@@ -79,7 +79,7 @@ namespace BewerbungAddin
 			value = reg.GetValInt(Registry.HKEY.HKEY_Current_User, strTree, "NTAuth");
 			if (_target == TargetConfiguration.Standard)
 			{
-				CurrentConfig.NtAuth = value == 0 ? false : true;
+				CurrentConfig.NtAuth = value != 0;
 				CurrentConfig.Username = reg.GetValString(Registry.HKEY.HKEY_Current_User, strTree, "Username");
 				CurrentConfig.Password = Crypto.Decrypt(reg.GetValString(Registry.HKEY.HKEY_Current_User, strTree, "Passwort"));
 
@@ -89,7 +89,7 @@ namespace BewerbungAddin
 				// A missing value reads as 0. A fresh user therefore starts with the custom API,
 				// not the local one.
 				value = reg.GetValInt(Registry.HKEY.HKEY_Current_User, strTree, "UseLocalApi");
-				CurrentConfig.UseLocalApi = value == 0 ? false : true;
+				CurrentConfig.UseLocalApi = value != 0;
 			}
 
 			// Loaded for every target, to match SaveConfig, which writes it regardless of target.
@@ -106,7 +106,7 @@ namespace BewerbungAddin
 				var scsb = new System.Data.SqlClient.SqlConnectionStringBuilder();
 
 				scsb.DataSource = CurrentConfig.SqlServer;
-				scsb.InitialCatalog = CurrentConfig.Database; ;
+				scsb.InitialCatalog = CurrentConfig.Database;
 				scsb.ApplicationName = "OutlookAddin";
 				// The Standard target waits 15 seconds for a connection; every other target waits
 				// 60.

@@ -81,8 +81,7 @@ namespace BewerbungAddin
             String sqlRun = "Select top 1 " + _value + " from " + _from;
             // Requires a non-null condition, since Length is read directly.
             sqlRun += _where.Length == 0 ? "" : " where " + _where;
-            Object o = ExecuteScalar(sqlRun, useParams);
-            return o;
+            return ExecuteScalar(sqlRun, useParams);
         }
         /// <summary>
         /// Check on Database for something

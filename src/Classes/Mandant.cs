@@ -34,7 +34,7 @@ namespace BewerbungAddin.Classes
                     foreach (System.Data.DataRow dr in dbResult.Rows)
                     {
                         clsMandant c = new clsMandant();
-                        c.Mandant = DbNull((object)dr[1], "");
+                        c.Mandant = DbNull(dr[1], "");
                         c.MDNr = int.Parse(DbNull(dr[0], "0"));
                         c.Sitz = DbNull(dr[2], "");
 
