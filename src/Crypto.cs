@@ -28,8 +28,8 @@ namespace BewerbungAddin
                         k = 0;
                     }
 
-                    byte key = (byte)Encoding.ASCII.GetBytes(Key.Substring(k, 1)).GetValue(0);
-                    byte s = (byte)Encoding.ASCII.GetBytes(value.Substring(i, 1)).GetValue(0);
+                    byte key = Encoding.ASCII.GetBytes(Key.Substring(k, 1))[0];
+                    byte s = Encoding.ASCII.GetBytes(value.Substring(i, 1))[0];
 
                     string r = ((byte)(s ^ key)).ToString("X");
                     if (r.Length < 2)
@@ -66,7 +66,7 @@ namespace BewerbungAddin
                         k = 0;
                     }
 
-                    byte key = (byte)Encoding.ASCII.GetBytes(Key.Substring(k, 1)).GetValue(0);
+                    byte key = Encoding.ASCII.GetBytes(Key.Substring(k, 1))[0];
 
                     if (i + 1 > crypt.Length / 2)
                         break;
