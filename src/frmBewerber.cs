@@ -155,13 +155,13 @@ namespace BewerbungAddin
                     // button.
                     _bw = new BewerberdatenList(Config.SqlConnection, BewerberName, BewerberVorname , BewerberEMail,false);
 
-                    var posible_existing = new BewerberdatenList(Config.SqlConnection, BewerberName, BewerberVorname , BewerberEMail, true);
-                    if (posible_existing._lstBewerberdaten.Count > 0)
+                    var possibleExisting = new BewerberdatenList(Config.SqlConnection, BewerberName, BewerberVorname , BewerberEMail, true);
+                    if (possibleExisting._lstBewerberdaten.Count > 0)
                     {
                         btnPossibleExisting.Visible = true;
                         // The count shown on the button is capped as "> 100" so the label stays
                         // short.
-                        btnPossibleExisting.Text = ( posible_existing._lstBewerberdaten.Count > 100 ?" > 100" :posible_existing._lstBewerberdaten.Count.ToString() ) + " Mögliche Vorhandene Bewerber";
+                        btnPossibleExisting.Text = ( possibleExisting._lstBewerberdaten.Count > 100 ?" > 100" :possibleExisting._lstBewerberdaten.Count.ToString() ) + " Mögliche Vorhandene Bewerber";
                     }                    
                 }
                 else
@@ -423,14 +423,14 @@ namespace BewerbungAddin
 			grdAttach.DropDowns["DropDownType"].ClearItems();
 			try
 			{
-				GridEXRow row2;
+				GridEXRow typeRow;
 				foreach (clsDokumentengruppe item in colDokumente.GetList())
 				{
-					row2 = grdAttach.DropDowns["DropDownType"].AddItem();
-					row2.BeginEdit();
-					row2.Cells["ID"].Value = item.ID;
-					row2.Cells["Name"].Value = item.Name;
-					row2.EndEdit();
+					typeRow = grdAttach.DropDowns["DropDownType"].AddItem();
+					typeRow.BeginEdit();
+					typeRow.Cells["ID"].Value = item.ID;
+					typeRow.Cells["Name"].Value = item.Name;
+					typeRow.EndEdit();
 				}
 			}
 			catch
@@ -479,11 +479,11 @@ namespace BewerbungAddin
 				// type (Config.LastAttachmentType) when that ID is present.
 				row.Cells["Typ"].Value = grdAttach.DropDowns["DropDownType"].GetDataRows()[0].Cells[0].Value;
 				int colVal;
-				foreach (GridEXRow dropDowRow in grdAttach.DropDowns["DropDownType"].GetDataRows())
+				foreach (GridEXRow dropDownRow in grdAttach.DropDowns["DropDownType"].GetDataRows())
 				{
-					if (Config.LastAttachmentType > 0 && dropDowRow.Cells[0].Value != null && int.TryParse(dropDowRow.Cells[0].Value.ToString(), out colVal) && colVal == Config.LastAttachmentType)
+					if (Config.LastAttachmentType > 0 && dropDownRow.Cells[0].Value != null && int.TryParse(dropDownRow.Cells[0].Value.ToString(), out colVal) && colVal == Config.LastAttachmentType)
 					{
-						row.Cells["Typ"].Value = dropDowRow.Cells[0].Value;
+						row.Cells["Typ"].Value = dropDownRow.Cells[0].Value;
 						break;
 					}
 				}
