@@ -618,7 +618,7 @@ namespace BewerbungAddin
 						string filename = "Mail.txt";
 						string dispName = "Mail.txt";
 						bool isValuationDoc = (bool)row.Cells["Bewertungsdokument"].Value;
-						string title = (string)row.Cells["Titel"].Value.ToString();
+						string title = row.Cells["Titel"].Value.ToString();
 						int doctype = int.Parse(row.Cells["Typ"].Value.ToString());
 
 
@@ -819,10 +819,9 @@ namespace BewerbungAddin
                 if (highest != null)
                 {
                     TabApplicants.SelectedIndex = 1;
-                    EventArgs arg = new EventArgs();    
                     // The handler is called directly so grdMD and the email button are updated
                     // before the client row is moved.
-                    TabApplicants_SelectedIndexChanged(this,arg);
+                    TabApplicants_SelectedIndexChanged(this, new EventArgs());
 
                     foreach (var row in grdMandantOld.GetDataRows())
                     {
