@@ -492,7 +492,7 @@ namespace BewerbungAddin
 		}
 		#endregion
 
-		#region Aktualisieren der Datenbank. Ergebnis = Block_00_manuell.wrBewerber
+		#region Aktualisieren der Datenbank
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			int mdnr = 0;
