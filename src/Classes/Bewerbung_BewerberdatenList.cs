@@ -76,7 +76,7 @@ namespace BewerbungAddin.Classes
          /// </summary>
          void Load()
          {
-             bool hasEmail = false;
+             bool hasSearchValues = false;
 
              try
              {
@@ -93,7 +93,7 @@ namespace BewerbungAddin.Classes
                      SqlParams.Add("@email", _email, SqlDbType.VarChar);
                      SqlParams.Add("@vorname", _firstname, SqlDbType.VarChar);
                      SqlParams.Add("@nachname", _lastname, SqlDbType.VarChar);
-                     hasEmail = true;
+                     hasSearchValues = true;
                      
                      if (_email.Length > 0 && _firstname.Length > 0 && _lastname.Length > 0)
                      {
@@ -163,7 +163,7 @@ namespace BewerbungAddin.Classes
                  sql += " order by suchmuster desc, nachname, vorname";
 
                  // fill list
-                 DataTable table = ExecuteSql(sql, hasEmail);
+                 DataTable table = ExecuteSql(sql, hasSearchValues);
                  
                  if (table != null)
                  {
