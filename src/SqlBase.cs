@@ -127,15 +127,15 @@ namespace BewerbungAddin
 
                     // The adapter fills the table from the already open connection, which is then closed
                     // below.
-                    DataTable datatble = new DataTable();
+                    DataTable dataTable = new DataTable();
                     using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
-                        adapter.Fill(datatble);
+                        adapter.Fill(dataTable);
 
                     //Close connection always and for each method.
                     if (conn.State == ConnectionState.Open)
                         conn.Close();
 
-                    return datatble;
+                    return dataTable;
                 }
             }
         }
