@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BewerbungAddin.Tests
 {
-    /// <summary>J1: Outlook's part as example/OutlookHost plays it, the ribbon button clicked.</summary>
+    /// <summary>Outlook's part as example/OutlookHost plays it, the ribbon button clicked.</summary>
     public class AddinTests
     {
         public AddinTests()

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace BewerbungAddin.Tests
 {
-    /// <summary>J2 to J6: the add-in's dialogs as the add-in opens them, their rows and messages.</summary>
+    /// <summary>The add-in's dialogs as the add-in opens them, their rows and messages.</summary>
     public class DialogTests
     {
         private const string NumberRefused = "Bitte überprüfen Sie die Bewerber-Nr. (Es ist keine angegeben oder diese existiert bereits)";

@@ -6,7 +6,7 @@ using WinRegistry = Microsoft.Win32.Registry;
 
 namespace BewerbungAddin.Tests
 {
-    /// <summary>J7: the library calls round-trip, and settings are read from and written to the registry.</summary>
+    /// <summary>The library calls round-trip, and settings are read from and written to the registry.</summary>
     public class LibraryTests
     {
         private const string DatabaseKey = @"Software\ellatra Software und Consulting AG\velvoDex\Database";
