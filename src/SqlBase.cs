@@ -59,13 +59,7 @@ namespace BewerbungAddin
                         cmd.Parameters.AddRange(SqlParams.ToArray());
                     }
 
-                    int retValue = cmd.ExecuteNonQuery();
-
-                    //Close connection always and for each method.
-                    if (conn.State == ConnectionState.Open)
-                        conn.Close();
-
-                    return retValue;
+                    return cmd.ExecuteNonQuery();
                 }
             }
         }
@@ -100,13 +94,7 @@ namespace BewerbungAddin
                     }
 
                     // Returns null when there are no rows and DBNull.Value when the first column is NULL.
-                    Object sqlValue = cmd.ExecuteScalar();
-
-                    //Close connection always and for each method.
-                    if (conn.State == ConnectionState.Open)
-                        conn.Close();
-
-                    return sqlValue;
+                    return cmd.ExecuteScalar();
                 }
             }
         }
@@ -125,15 +113,11 @@ namespace BewerbungAddin
                         cmd.Parameters.AddRange(SqlParams.ToArray());
                     }
 
-                    // The adapter fills the table from the already open connection, which is then closed
-                    // below.
+                    // The adapter fills the table from the already open connection, which the using
+                    // closes.
                     DataTable dataTable = new DataTable();
                     using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
                         adapter.Fill(dataTable);
-
-                    //Close connection always and for each method.
-                    if (conn.State == ConnectionState.Open)
-                        conn.Close();
 
                     return dataTable;
                 }
